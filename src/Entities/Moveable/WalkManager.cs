@@ -1,0 +1,43 @@
+using System;
+using System.Drawing;
+using Brume;
+using RTSEngine.GameLogic;
+
+namespace RTSEngine.Entities.Moveable
+{
+    static class WalkManager
+    {
+        /// <summary>
+        /// A unit counts as arrived when within this distance on both X and Z.
+        /// </summary>
+        private const float ATTEMPTDISTANCE = 0.05f;
+
+        /// <summary>
+        /// Returns false once the destination is reached, otherwise takes one step and returns
+        /// true. Point.Y is mapped to world Z.
+        /// </summary>
+        public static bool Move(MoveableEntity pEntity, GameMap pGameMap, Point pDestination, float pElapsedTime)
+        {
+            
+
+            if (IsPointAttempt(pEntity, pDestination)) return false;
+
+
+            // Dir is not normalised, so speed scales with the remaining distance: the unit slows
+            // as it approaches and closes a fixed fraction per frame.
+            pEntity.Dir = new BrumeVector(pDestination.X - pEntity.Location.X, 0, pDestination.Y - pEntity.Location.Z);
+            
+           
+            var v = pEntity.Dir * pEntity.Speed * 0.0001f * pElapsedTime; 
+            
+			pEntity.Location +=v;
+            
+            return true;
+        }
+
+        private static bool IsPointAttempt(MoveableEntity pEntity, Point pDestination)
+        {
+            return Math.Abs(pEntity.X - pDestination.X) < ATTEMPTDISTANCE && Math.Abs(pEntity.Z - pDestination.Y) < ATTEMPTDISTANCE;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace RTSEngine.GUI
+{
+    /// <summary>
+    /// Manage inputs
+    /// </summary>
+    public class InputManager
+    {
+        
+    }
+}

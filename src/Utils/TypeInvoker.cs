@@ -1,0 +1,42 @@
+using System;
+using System.Linq;
+using System.Reflection;
+
+namespace RTSEngine.Utils
+{
+    public static class TypeInvoker
+    {
+        /// <summary>
+        /// Dynamically get a class from a type and instance it
+        /// </summary>
+        /// <param name="pTypeName">Full name of the class to instance</param>
+        /// <param name="pParameters"></param>
+        /// <returns></returns>
+        public static object InvokeConstructor(string pTypeName, Object[] pParameters)
+        {
+            //search in the entry assembly first
+            Assembly assembly = Assembly.GetEntryAssembly();
+            // The name must be namespace-qualified. Passing false returns null instead of
+            // throwing.
+            Type t1 = assembly.GetType(pTypeName, false);
+            if(t1 == null)
+            {
+                assembly = Assembly.GetExecutingAssembly();
+                Type t2 = assembly.GetType(pTypeName,false);
+                //if not found
+                if (t2 == null) return null;
+                return t2.InvokeMember(null,
+                    BindingFlags.CreateInstance,
+                    null,
+                    null,
+                    pParameters);
+            }
+
+            return t1.InvokeMember(null,
+                BindingFlags.CreateInstance,
+                null,
+                null,
+                pParameters);
+        }
+    }
+}

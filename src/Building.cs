@@ -116,13 +116,13 @@ namespace Buildings
         }
 
         /// <summary>
-        /// Only the model and bar leave the engine here; the entity manager registration set in the
-        /// base constructor is not undone.
+        /// The model and bar leave the engine, and the entity leaves the entity manager.
         /// </summary>
         public override void Remove()
         {
             RTSEngineForm.Engine.RemoveObject(_object);
             RTSEngineForm.Engine.RemoveObject(lifesquare);
+            RTSEngineForm.Engine.WorldEntitiesManager.Remove(this);
         }
 
         #endregion

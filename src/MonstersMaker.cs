@@ -82,6 +82,16 @@ namespace RTSEngine
                            EntitiesModelLoader.GetModel(RTSEngineForm.Engine,meshName);
                         }
                     }
+                    /// <summary>
+                    /// Crée un monstre d'après la définition du nom donné
+                    /// </summary>
+                    public GenericMonster CreateMonster(string pName, BrumeVector pLocation, int pOwnerId, int pConstitution)
+                    {
+                        MonsterDefinition mdef = _lstMonstersDefinition[pName];
+                        return new GenericMonster(pLocation, pOwnerId, pConstitution, (int)mdef.SpeedMax, mdef.MeshName,
+                            mdef.Lighted, System.Drawing.Color.LightSteelBlue, mdef.Size, mdef.AnimationName, mdef.RotationType);
+                    }
+
                     #region EntityDefinition
                     /// <summary>
                     /// Définition d'une entité (rôle aproximatif d'une classe)

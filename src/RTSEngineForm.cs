@@ -1,8 +1,11 @@
 using Brume;
 using System.Windows.Forms;
-using RTSEngine.Entities.Ranges;
+using RTSEngine.Entities.Moveable;
 using RTSEngine.Entities.Moveable.MoveableEntities;
+using RTSEngine.Environments;
 using RTSEngine.GameLogic;
+using RTSEngine.GUI;
+using RTSEngine.GUI.Camera;
 
 namespace RTSEngine
 {
@@ -20,11 +23,13 @@ namespace RTSEngine
         private BrumeVector initialCameraPos = new BrumeVector(2, 14, -1.5f);
 
         /// <summary>
-        /// This field is never assigned here, so the managers receive null until it is set.
+        /// Loaded from the "Default" map by GameInit; the managers receive null until then.
         /// </summary>
         protected GameMap _gameMap = null;
 
         private MonstersMaker monstersMaker = new MonstersMaker();
+
+        private GuiManager _guiManager = new GuiManager();
 
         #region Manager of entities
 
@@ -79,6 +84,17 @@ namespace RTSEngine
         {
 
             monstersMaker.Initialize();
+            _gameMap = new GameMap(new MapDocument(this).GetPhysicMap("Default"));
+            ActiveCamera = new ZoomRTSCamera(initialCameraPos);
+            new Sun();
+            _guiManager.Initialize();
+
+            // One monster of each definition walks from the first corner to the opposite one.
+            foreach (string strName in monstersMaker.MonstersDefinition.Keys)
+            {
+                GenericMonster oMonster = monstersMaker.CreateMonster(strName, new BrumeVector(0, 0, 0), 1, 100);
+                new WalkBehavior(oMonster).GoToPosition(_gameMap.PhysicMap.Width - 1, _gameMap.PhysicMap.Height - 1, _gameMap);
+            }
         }
 
         /// <summary>
@@ -97,8 +113,12 @@ namespace RTSEngine
             base.MoveScene(fElapsedTime);
         }
 
+        /// <summary>
+        /// Update the HUD once the frame is rendered
+        /// </summary>
         protected override void AfterRendering()
         {
+            _guiManager.Update(_gameMap);
             base.AfterRendering();
         }
     }

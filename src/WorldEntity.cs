@@ -113,9 +113,9 @@ namespace Entities
                 _bIsAlive = false;
                 Remove();
                 GameMap.RemoveEntity(this);
-                // Raised after the entity has left the engine and the map; throws if nobody
-                // subscribed to Removed.
-                Removed(this);
+                // Raised after the entity has left the engine and the map, when someone listens.
+                if (Removed != null)
+                    Removed(this);
             }
         }
         /// <summary>

@@ -39,8 +39,9 @@ namespace RTSEngine.GUI
             else
             {
                 BrumeVector pos = pGameMap.PhysicMap.GetLocationFromMouse(RTSEngineForm.Engine);
-                // Casting truncates toward zero, so 3.8 becomes 3. BrumeVector.Empty from
-                // GetLocationFromMouse also passes through here.
+                // BrumeVector.Empty means the mouse is off the map: nothing to place this frame.
+                if (pos == BrumeVector.Empty) return;
+                // Casting truncates toward zero, so 3.8 becomes 3.
                 pos.X = (int)pos.X;
                 pos.Z = (int)pos.Z;
                 pos.Y = 0;
@@ -49,9 +50,9 @@ namespace RTSEngine.GUI
                 if (BrumeMouse.IsLeftButtonPressed() && !pGuiManager.IsMouseInGUI())
                 {
                     System.ComponentModel.CancelEventArgs ce = new System.ComponentModel.CancelEventArgs();
-                    // Handlers may set Cancel to veto the placement. The event is invoked without
-                    // a null check, so at least one subscriber is expected.
-                    ValidatingConstruction(CurrentBuilding, ce );
+                    // Handlers may set Cancel to veto the placement.
+                    if (ValidatingConstruction != null)
+                        ValidatingConstruction(CurrentBuilding, ce );
                     if (!ce.Cancel)
                     {
                         BuildTower(pGameMap, pos);
@@ -71,8 +72,8 @@ namespace RTSEngine.GUI
             Building b = (Building)TypeInvoker.InvokeConstructor(strType, new object[] { pLocation,0 });
             
             pGameMap.Build(b, pLocation);
-            // The event is raised without a null check, like ValidatingConstruction.
-            ConstructionEnd(b);
+            if (ConstructionEnd != null)
+                ConstructionEnd(b);
         }
 
         // cancels the construction

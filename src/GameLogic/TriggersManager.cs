@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using RTSEngine.Entities;
 using RTSEngine.Triggers;
 using RTSEngine.Utils;
-using RTSEngine.Entities.Stuffs;
 
 namespace RTSEngine.GameLogic
 {

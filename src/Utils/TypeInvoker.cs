@@ -12,7 +12,7 @@ namespace RTSEngine.Utils
         /// <param name="pTypeName">Full name of the class to instance</param>
         /// <param name="pParameters"></param>
         /// <returns></returns>
-        public static object InvokeConstructor(string pTypeName, Object[] pParameters)
+        public static object InvokeConstructor(string pTypeName, params Object[] pParameters)
         {
             //search in the entry assembly first
             Assembly assembly = Assembly.GetEntryAssembly();

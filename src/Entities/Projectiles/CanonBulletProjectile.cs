@@ -7,11 +7,10 @@ namespace RTSEngine.Entities.Projectiles
         private const float SIZE = 0.008f;
         
         /// <summary>
-        /// The pDamage argument is ignored. The bullet always does 1 direct damage with a splash of
-        /// radius 2 and 1 damage.
+        /// The bullet does pDamage direct damage with a splash of radius 2 and 1 damage.
         /// </summary>
         public CanonBulletProjectile(BrumeVector pLocation, WorldEntity pTarget, int pDamage)
-            : base(pLocation,pTarget,1,2,1)
+            : base(pLocation,pTarget,pDamage,2,1)
        {
 
            BrumeXMesh signeXModel = EntitiesModelLoader.GetModel(RTSEngineForm.Engine, "mine.X");

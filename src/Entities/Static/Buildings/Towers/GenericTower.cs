@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using RTSEngine.Utils;
 using Brume;
-using RTSEngine.Entities.Ranges;
 using RTSEngine.Entities.Explosions;
 using System.Drawing;
 

@@ -141,7 +141,7 @@ namespace RTSEngine
         }
 
         /// <summary>
-        /// Save map to an xml file in the default maps folder
+        /// Save map to an xml file in the maps folder
         /// </summary>
         public void SaveMap(PhysicMap pMap)
         {
@@ -149,7 +149,7 @@ namespace RTSEngine
 
             // Written in the system ANSI code page, so non-ASCII map names or types depend on the
             // machine's locale.
-            XmlTextWriter writer = new XmlTextWriter(DefaultMapsFolder + pMap.MapName + ".xml", System.Text.Encoding.Default);
+            XmlTextWriter writer = new XmlTextWriter(_strMapsFolder + pMap.MapName + ".xml", System.Text.Encoding.Default);
 
             writer.WriteStartDocument();
 

@@ -7,7 +7,7 @@ namespace RTSEngine.Tests
     public class StartTests
     {
         [Fact]
-        public void ProgramStartsAndLoadsTheDefaultMap()
+        public async Task ProgramStartsAndLoadsTheDefaultMap()
         {
             ProcessStartInfo info = new ProcessStartInfo("mono", "RTSEngine.exe")
             {
@@ -27,7 +27,7 @@ namespace RTSEngine.Tests
                                 return true;
                         return false;
                     });
-                    Assert.True(loaded.Wait(60000) && loaded.Result);
+                    Assert.True(await Task.WhenAny(loaded, Task.Delay(60000)) == loaded && await loaded);
                     Assert.False(process.WaitForExit(2000));
                 }
                 finally

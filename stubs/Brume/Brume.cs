@@ -225,7 +225,7 @@ namespace Brume
         {
             base.OnPaint(e);
             e.Graphics.Clear(Color.Black);
-            foreach (BrumeObject obj in _lstObjects.OrderBy(o => o.RenderStates.UseOwnAmbientLight).ToArray())
+            foreach (BrumeObject obj in _lstObjects.OrderBy(o => o.RenderStates.UseOwnAmbientLight))
                 obj.Draw(e.Graphics);
             ArialFont.Draw(e.Graphics, this);
         }
@@ -336,15 +336,12 @@ namespace Brume
     }
 
     /// <summary>
-    /// Holds the world matrix that the next drawing would use.
+    /// The plain view draws no meshes, so it has no use for a world matrix.
     /// </summary>
     public class BrumeGraphicApi
     {
-        private BrumeMatrix _world;
-
         public void SetWorld(BrumeMatrix pWorld)
         {
-            _world = pWorld;
         }
     }
 }

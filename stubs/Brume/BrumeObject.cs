@@ -21,7 +21,6 @@ namespace Brume
         public string Name;
         public BrumeVector Pos;
         public BrumeVector Up = new BrumeVector(0, 1, 0);
-        private BrumeVector _dir = new BrumeVector(0, 0, 1);
         public float Size = 1;
         public float XSize = 1;
         public float YSize = 1;
@@ -33,7 +32,6 @@ namespace Brume
         public BrumeRenderStates RenderStates = new BrumeRenderStates();
         private BrumeObject _parent;
         private List<BrumeObject> _lstChildren = new List<BrumeObject>();
-        private List<BrumeBoundingBox> _lstBoundingBoxes = new List<BrumeBoundingBox>();
         #endregion
 
         public event BrumeObjectMoveDelegate MoveEvent;
@@ -56,15 +54,19 @@ namespace Brume
         {
         }
 
+        /// <summary>
+        /// Only the up vector is kept: the plain view draws squares, which have no facing.
+        /// </summary>
         public void Orient(BrumeVector pDir, BrumeVector pUp)
         {
-            _dir = pDir;
             Up = pUp;
         }
 
+        /// <summary>
+        /// The plain view outlines an object's square instead of drawing its volumes.
+        /// </summary>
         public void AddBoundingBox(BrumeBoundingBox pBox)
         {
-            _lstBoundingBoxes.Add(pBox);
         }
 
         public void AddChild(BrumeObject pChild)

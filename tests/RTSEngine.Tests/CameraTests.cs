@@ -7,7 +7,7 @@ namespace RTSEngine.Tests
     public class CameraTests
     {
         [Fact]
-        public void ZoomCameraScrollsWithTheArrowsAndZoomsAlongItsDirection()
+        public void ZoomCameraScrollsWithTheArrowsZoomsAlongItsDirectionAndReboundsIntoItsHeightBand()
         {
             RTSEngineForm form = Game.NewForm();
             ZoomRTSCamera camera = new ZoomRTSCamera(new BrumeVector(2, 14, -1.5f));
@@ -31,6 +31,11 @@ namespace RTSEngine.Tests
             Assert.Equal(camera.Dir.X, moved.X, 3);
             Assert.Equal(camera.Dir.Y, moved.Y, 3);
             Assert.Equal(camera.Dir.Z, moved.Z, 3);
+
+            // The zoom carries the camera below its height band; the rebound brings it back.
+            for (int i = 0; i < 80; i++)
+                form.RenderFrame(16);
+            Assert.InRange(camera.Pos.Y, 9f, 20f);
         }
 
         [Fact]

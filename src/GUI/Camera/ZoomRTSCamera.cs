@@ -444,9 +444,9 @@ namespace RTSEngine.GUI.Camera
                 // The rebound runs for a seventh of a normal zoom, which is 10 frames.
                 Animtrame = ( ZoomAnimLenght / 7 );
                 if (Pos.Y > BorderToBottom)
-                    SpeedZoom = -AnimMinSpeed;
-                else if (Pos.Y < BorderToTop)
                     SpeedZoom = AnimMinSpeed;
+                else if (Pos.Y < BorderToTop)
+                    SpeedZoom = -AnimMinSpeed;
             }
         }
 

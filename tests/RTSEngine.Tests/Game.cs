@@ -11,7 +11,7 @@ namespace RTSEngine.Tests
 {
     /// <summary>
     /// A game joined as the window joins it: a new RTSEngineForm, the "Default" map of the tests'
-    /// Maps folder, and frames run through the form's managers.
+    /// Maps folder, and frames run through the form's own loop.
     /// </summary>
     static class Game
     {
@@ -21,7 +21,7 @@ namespace RTSEngine.Tests
         {
             Directory.SetCurrentDirectory(Folder);
             BrumeMouse.Buttons = MouseButtons.None;
-            return new RTSEngineForm();
+            return new MapForm();
         }
 
         public static MapDocument Document(RTSEngineForm pForm)
@@ -35,16 +35,13 @@ namespace RTSEngine.Tests
         }
 
         /// <summary>
-        /// Runs frames as RTSEngineForm.MoveScene does, on the given map.
+        /// Runs the form's own frames on the given map.
         /// </summary>
         public static void Frames(RTSEngineForm pForm, GameMap pMap, int pCount, float pElapsedTime = 100)
         {
+            ((MapForm)pForm).Map = pMap;
             for (int i = 0; i < pCount; i++)
-            {
-                pForm.WorldEntitiesManager.Update(pMap, pElapsedTime);
-                pForm.ProjectilesManager.Update(pElapsedTime, pMap);
-                pForm.TriggersManager.Update(pElapsedTime, pMap);
-            }
+                pForm.RenderFrame(pElapsedTime);
         }
 
         /// <summary>
@@ -55,6 +52,17 @@ namespace RTSEngine.Tests
             if (pForm.MonstersMaker.MonstersDefinition.Count == 0)
                 pForm.MonstersMaker.Initialize();
             return pForm.MonstersMaker.CreateMonster("Orc", new BrumeVector(x, 0, z), 1, pConstitution);
+        }
+    }
+
+    /// <summary>
+    /// The window, handed the map a test loaded instead of the one GameInit would load.
+    /// </summary>
+    class MapForm : RTSEngineForm
+    {
+        public GameMap Map
+        {
+            set { _gameMap = value; }
         }
     }
 }

@@ -33,6 +33,7 @@ namespace RTSEngine.Tests
             GameMap map = Game.LoadMap(form);
             Game.Monster(form, 5, 7, 1000);
             CanonTower destroyed = new CanonTower(new BrumeVector(5, 0, 5), 0);
+            form.ActiveCamera = new BrumeCamera(form, "camera");
             GuiManager gui = new GuiManager();
             gui.BuildManager.CurrentBuilding = new MagicTower(new BrumeVector(5, 0, 6), 0);
             Game.Frames(form, map, 1);
@@ -91,11 +92,10 @@ namespace RTSEngine.Tests
 
             Game.Frames(form, map, 22);
             Assert.IsType<MagicalProjectile>(Assert.Single(form.ProjectilesManager.Projectiles));
-            Game.Frames(form, map, 5);
+            Game.Frames(form, map, 3);
 
             Assert.Equal(1000 - 16, monster.Constitution);
             BrumeObject explosion = form.Objects.Single(o => o.RenderStates.AmbientLight == Color.LightBlue);
-            form.RenderFrame(100);
             form.RenderFrame(100);
             Assert.DoesNotContain(explosion, form.Objects);
         }

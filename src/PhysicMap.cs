@@ -108,12 +108,11 @@ namespace RTSEngine
         }
         public bool IsValidTilePosition(int x, int y)
         {
-            // Comparisons against half-units on integers: 0..Width and 0..Height pass, one beyond
-            // the last index included.
+            // Only indexes of the grid pass: 0..Width - 1 and 0..Height - 1.
             if (x < -0.5) return false;
             if (y < -0.5) return false;
-            if (x > this.Width + 0.5) return false;
-            if (y > this.Height + 0.5) return false;
+            if (x >= this.Width) return false;
+            if (y >= this.Height) return false;
             return true;
         }
         // returns a point giving location from mouse coordinates, if the point is not a valid position, 

@@ -92,10 +92,9 @@ namespace RTSEngine
             // Lays the square flat, facing up, like the range overlays.
             _oModel.Orient(new BrumeVector(0, -1, 0), new BrumeVector(0, 0, 1));
             _oModel.Size = Tile.SIZE;
-            _oModel.RenderStates.TextureStates[0].ColorArg1 = BrumeTextureParams.TArgDiffuse;
+            _oModel.RenderStates.TextureStates[0].ColorArg1 = BrumeTextureParams.TArgTexture;
             _oModel.RenderStates.TextureStates[0].ColorArg2 = BrumeTextureParams.TArgDiffuse;
-            // Colour stage 0 multiplies the diffuse argument by itself instead of using the
-            // texture.
+            // Colour stage 0 shades the tile's texture with the diffuse light.
             _oModel.RenderStates.TextureStates[0].ColorOperation = BrumeTextureParams.TOpModulate;
             // A flat box spanning -1..1 on the model's local X and Y axes, with zero depth.
             _oModel.AddBoundingBox(new BrumeBoundingBox(new BrumeVector(-1, -1, 0), new BrumeVector(1, 1, 0)));            

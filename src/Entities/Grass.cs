@@ -22,10 +22,10 @@ namespace RTSEngine.Entities
             _model.Mesh = squareMesh;
             _model.RenderStates.Texture[0] = pBrume.GetTexture(TEXTURENAME);
             _model.RenderStates.Lighted = false;
-            // Alpha test with a threshold of 255 draws only fully opaque texels, so soft edges are
+            // Alpha test passing values above 254 draws only fully opaque texels, so soft edges are
             // cut rather than blended.
             _model.RenderStates.AlphaTesting = BrumeRenderParams.Greater;
-            _model.RenderStates.AlphaTestingValue = 255;
+            _model.RenderStates.AlphaTestingValue = 254;
             _model.Pos = pPosition;
             // The model sits 0.3 above the entity position, while the entity itself keeps the
             // unshifted position.
@@ -41,7 +41,7 @@ namespace RTSEngine.Entities
             childs[0].RenderStates.Texture[0] = pBrume.GetTexture(TEXTURENAME);
             childs[0].RenderStates.Lighted = false;
             childs[0].RenderStates.AlphaTesting = BrumeRenderParams.Greater;
-            childs[0].RenderStates.AlphaTestingValue = 255;
+            childs[0].RenderStates.AlphaTestingValue = 254;
             childs[0].Size = SIZE;
             // Direction (1, 0, 2) normalized is about (0.447, 0, 0.894), turning this square away
             // from the parent's facing to form a cross.
@@ -55,7 +55,7 @@ namespace RTSEngine.Entities
             childs[1].RenderStates.Texture[0] = pBrume.GetTexture(TEXTURENAME);
             childs[1].RenderStates.Lighted = false;
             childs[1].RenderStates.AlphaTesting = BrumeRenderParams.Greater;
-            childs[1].RenderStates.AlphaTestingValue = 255;
+            childs[1].RenderStates.AlphaTestingValue = 254;
             childs[1].Size = SIZE;
             // Only this second child faces the camera; the other child keeps its fixed
             // orientation.

@@ -23,7 +23,7 @@ namespace RTSEngine.Entities
             _model.RenderStates.Texture[0] = pBrume.GetTexture(TEXTURENAME);
             _model.RenderStates.Lighted = false;
             _model.RenderStates.AlphaTesting = BrumeRenderParams.Greater;
-            _model.RenderStates.AlphaTestingValue = 255;
+            _model.RenderStates.AlphaTestingValue = 254;
             _model.Pos = pPosition;
             _model.Pos.Y += 0.1f;
             _model.Size = SIZE; 
@@ -76,7 +76,7 @@ namespace RTSEngine.Entities
             _model.RenderStates.Texture[0] = pBrume.GetTexture(TEXTURENAME);
             _model.RenderStates.Lighted = false;
             _model.RenderStates.AlphaTesting = BrumeRenderParams.Greater;
-            _model.RenderStates.AlphaTestingValue = 255;
+            _model.RenderStates.AlphaTestingValue = 254;
             _model.Pos = pPosition;
             _model.Pos.Y += 0.1f;
             _model.Size = SIZE;

@@ -97,13 +97,12 @@ namespace RTSEngine.Entities
         public override void SetPosition(BrumeVector pPosition)
         {
             _model.Pos = pPosition;
-            // This uses a Y offset of 0.02 and no Z shift for the shadow, while the constructor
-            // uses 0.0175 and a Z shift of 0.01.
-            _model.Pos.Y += 0.02f;
+            // Same Y offset and shadow Z shift as the constructor.
+            _model.Pos.Y += 0.0175f;
 
             _shadowMatrix.M41 = pPosition.X;
             _shadowMatrix.M42 = 0.001f;
-            _shadowMatrix.M43 = pPosition.Z;
+            _shadowMatrix.M43 = pPosition.Z + 0.01f;
             base.SetPosition(pPosition);
         }
 

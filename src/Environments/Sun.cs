@@ -20,7 +20,7 @@ namespace RTSEngine.Environments
             BrumeVector lightDir = -Pos;
             lightDir.Normalize();
             // find perpendicular vector for light - sun side axis
-            BrumeVector lightSide = BrumeVector.Cross(lightDir, new BrumeVector(1.0f, 0.0f, 0.0f));
+            BrumeVector lightSide = BrumeVector.Cross(lightDir, new BrumeVector(0.0f, 1.0f, 0.0f));
             lightSide.Normalize();
 
             // create a directional light to appear to come from the "sun"

@@ -54,8 +54,8 @@ namespace RTSEngine.GUI
             _objButton.HasGlobalSize = false;
 
             //Update the width and height
-            _objButton.XSize = pLocation.Width;
-            _objButton.YSize = pLocation.Height;
+            _objButton.XSize = RTSEngineForm.Engine.HUDX(pLocation.Width) - RTSEngineForm.Engine.HUDX(0);
+            _objButton.YSize = RTSEngineForm.Engine.HUDY(0) - RTSEngineForm.Engine.HUDY(pLocation.Height);
             _objButton.Pos.X = RTSEngineForm.Engine.HUDX(pLocation.X);
             _objButton.Pos.Y = RTSEngineForm.Engine.HUDY(pLocation.Y);
         }
@@ -81,6 +81,8 @@ namespace RTSEngine.GUI
             else
             {
                 SetTexture(false);
+                // A press that starts off the button is not a click once it gets there.
+                _bIsPressed = BrumeMouse.IsLeftButtonPressed();
             }
         }
 
@@ -100,8 +102,7 @@ namespace RTSEngine.GUI
                     Click(this, EventArgs.Empty);
                 }
             }
-            // The flag clears only while hovering. Leaving the button with the mouse held and
-            // returning can still fire a click.
+            // The flag clears once the button is released.
             if(!BrumeMouse.IsLeftButtonPressed()) _bIsPressed = false;
 
         }

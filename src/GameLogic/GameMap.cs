@@ -150,17 +150,20 @@ namespace RTSEngine.GameLogic
         }
 
         /// <summary>
-        /// Frees only the single cell found by rounding the building's position, not its whole
-        /// footprint.
+        /// Frees every cell of the building's footprint, as Build took them.
         /// </summary>
         public static void RemoveBuilding(Building pBuilding)
         {
             _lstBuildings.Remove(pBuilding);
             _lstEntities.Remove(pBuilding);
-            GameMap._buildings[(int)Math.Round(pBuilding.X),
-                (int)Math.Round(pBuilding.Z)] = null;
-            GameMap._Walkable[(int)Math.Round(pBuilding.X),
-                (int)Math.Round(pBuilding.Z)] = true;
+            for (int i = (int)pBuilding.X; i < (int)pBuilding.X + pBuilding.Width; i++)
+            {
+                for (int j = (int)pBuilding.Z; j < (int)pBuilding.Z + pBuilding.Height; j++)
+                {
+                    GameMap._buildings[i, j] = null;
+                    GameMap._Walkable[i, j] = true;
+                }
+            }
         }
 
         public static void RemoveEntity(WorldEntity pEntity)

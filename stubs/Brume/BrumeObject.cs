@@ -232,7 +232,8 @@ namespace Brume
     public enum BrumeTextureParams
     {
         TArgDiffuse = 1,
-        TOpModulate = 2
+        TOpModulate = 2,
+        TArgTexture = 4
     }
 
     public struct BrumeTextureState

@@ -1,6 +1,9 @@
+using System.Drawing;
 using System.IO;
 using System.Linq;
+using Brume;
 using RTSEngine.Entities;
+using RTSEngine.Entities.Moveable.MoveableEntities;
 using RTSEngine.Entities.Static.Buildings.Towers;
 using RTSEngine.GameLogic;
 using Xunit;
@@ -28,6 +31,9 @@ namespace RTSEngine.Tests
             Assert.False(map.CanBuild(new CanonTower(tree.Location, 0), tree.Location));
             Assert.True(map.Walkable[0, 0]);
             Assert.True(map.Walkable[15, 15]);
+            Assert.True(map.PhysicMap.IsValidTilePosition(15, 15));
+            Assert.False(map.PhysicMap.IsValidTilePosition(16, 0));
+            Assert.False(map.PhysicMap.IsValidTilePosition(0, 16));
         }
 
         [Fact]
@@ -67,6 +73,9 @@ namespace RTSEngine.Tests
             Assert.Equal(10f, form.MonstersMaker.MonstersDefinition["Orc"].SpeedMax);
             Assert.Equal(1, form.MonstersMaker.MonstersDefinition["Spider"].RotationType);
             Assert.True(form.MonstersMaker.MonstersDefinition["Spider"].Lighted);
+
+            new GenericMonster(new BrumeVector(1, 0, 1), 1, 10, 10, "orc.x", true, Color.Red, 0.5f, "walk", 0);
+            Assert.Single(form.Objects, o => o.RenderStates.AmbientLight == Color.Red);
         }
     }
 }

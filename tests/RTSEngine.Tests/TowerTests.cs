@@ -82,6 +82,21 @@ namespace RTSEngine.Tests
         }
 
         [Fact]
+        public void TowerOfAnotherPlayerShootsHisEnemiesNotHisOwnUnits()
+        {
+            RTSEngineForm form = Game.NewForm();
+            GameMap map = Game.LoadMap(form);
+            new CanonTower(new BrumeVector(5, 0, 5), 1);
+            GenericMonster own = Game.Monster(form, 2, 5, 100);
+            GenericMonster enemy = form.MonstersMaker.CreateMonster("Orc", new BrumeVector(7, 0, 5), 0, 100);
+
+            Game.Frames(form, map, 30);
+
+            Assert.Equal(100, own.Constitution);
+            Assert.True(enemy.Constitution < 100);
+        }
+
+        [Fact]
         public void MagicTowerHitLeavesAnExplosionThatRemovesItselfOnceGrown()
         {
             RTSEngineForm form = Game.NewForm();
@@ -117,22 +132,24 @@ namespace RTSEngine.Tests
         }
 
         [Fact]
-        public void HitBuildingShrinksItsLifeBarThenFreesItsCell()
+        public void HitBuildingShrinksItsLifeBarThenFreesItsFootprint()
         {
             RTSEngineForm form = Game.NewForm();
             GameMap map = Game.LoadMap(form);
             BrumeVector location = new BrumeVector(5, 0, 5);
-            CanonTower tower = new CanonTower(location, 0);
+            CanonTower tower = new CanonTower(location, 0) { Width = 2, Height = 2 };
             BrumeObject lifeBar = form.Objects.Single(o => o.Name == "constitution");
             map.Build(tower, location);
 
             tower.Hit(new MagicalProjectile(location, tower, 125));
             Assert.Equal(0.5f, lifeBar.XSize);
-            Assert.False(map.Walkable[5, 5]);
+            Assert.False(map.Walkable[6, 6]);
 
             tower.Hit(new MagicalProjectile(location, tower, 125));
             Assert.Null(GameMap.GetBuildingAtLocation(5, 5));
+            Assert.Null(GameMap.GetBuildingAtLocation(6, 6));
             Assert.True(map.Walkable[5, 5]);
+            Assert.True(map.Walkable[6, 6]);
             Assert.DoesNotContain(lifeBar, form.Objects);
         }
 

@@ -218,7 +218,7 @@ namespace RTSEngine.GUI.Camera
                     CameraSpeed speed;
                     // Each axis is handled separately, so a diagonal drag scrolls on both axes in
                     // the same frame.
-                    if (PosYAtClick > brume.WindowMouseY)
+                    if (PosYAtClick - brume.WindowMouseY > TrackBallSlowestBorder)
                     {
                         if (PosYAtClick - brume.WindowMouseY > TrackBallHighBorder)
                             speed = CameraSpeed.HIGH;
@@ -238,7 +238,7 @@ namespace RTSEngine.GUI.Camera
                         else return;
                         MoveUp(pElapsedTime, speed);
                     }
-                    if (PosYAtClick < brume.WindowMouseY)
+                    if (PosYAtClick - brume.WindowMouseY < -TrackBallSlowestBorder)
                     {
                         if (PosYAtClick - brume.WindowMouseY < -TrackBallHighBorder)
                             speed = CameraSpeed.HIGH;

@@ -66,7 +66,7 @@ namespace RTSEngine.Entities.Moveable.MoveableEntities
             _object = new BrumeLightedObject(RTSEngineForm.Engine,"ok" + Guid.NewGuid().ToString());
             _object.RenderStates.Lighted = pLighted;
             _object.RenderStates.UseOwnAmbientLight = pLighted;
-            _object.RenderStates.AmbientLight = System.Drawing.Color.LightSteelBlue;
+            _object.RenderStates.AmbientLight = pAmbiantColor;
             _object.Mesh = signeXModel;
             _object.Size = pSize;
             // Lifts the monster by half its size so its base rests on the ground, for example size

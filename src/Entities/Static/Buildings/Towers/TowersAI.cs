@@ -23,7 +23,7 @@ namespace RTSEngine.Entities.Static.Buildings.Towers
             if(pTower.Target == null || pTower.Target.Constitution <= 0)
             {
                 //get enemies
-                WorldEntity enemy = pTower.Range.GetClosestEnnemyInRange(pTower,GetListOfEnnemies(pGameMap, 0));
+                WorldEntity enemy = pTower.Range.GetClosestEnnemyInRange(pTower,GetListOfEnnemies(pGameMap, pTower.OwnerId));
                 // No enemy in range leaves the tower idle with its old, dead target.
                 if (enemy == null) return;
                 pTower.Target = enemy;

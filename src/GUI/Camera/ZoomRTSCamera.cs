@@ -75,7 +75,7 @@ namespace RTSEngine.GUI.Camera
         {
             // The camera looks down and forward at a fixed tilt; up is derived perpendicular to
             // that direction and the X axis.
-            BrumeVector dir = new BrumeVector(MediumSpeed, -0.8f, 0.4f);
+            BrumeVector dir = new BrumeVector(0.004f, -0.8f, 0.4f);
             dir.Normalize();
             BrumeVector up = BrumeVector.Cross( dir, new BrumeVector(1, 0, 0) );
             up.Normalize();

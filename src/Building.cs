@@ -105,7 +105,7 @@ namespace Buildings
             Constitution -= pProjectile.Damage;
             // Bar width is the health fraction, e.g. 125 of 250 gives 0.5; it can go negative once
             // constitution drops below zero.
-            lifesquare.XSize = (float)Constitution / (float)ConstitutionMax;
+            lifesquare.XSize = (float)Constitution / ConstitutionMax;
             // This override does not set IsAlive, call WorldEntity.Remove or raise Removed; it
             // removes the building through GameMap instead.
             if (Constitution <= 0)

@@ -74,9 +74,8 @@ namespace RTSEngine
                             // The bullet leaves 2.2 units above the base, near the top of the
                             // model.
                             towerpos.Y += 2.2f;
-                            // The projectile registers itself with the projectile manager, so it
-                            // is kept alive even though the local variable goes unused.
-                            CanonBulletProjectile newProjectile = new CanonBulletProjectile(towerpos, Target, DMG);
+                            // The projectile registers itself with the projectile manager.
+                            new CanonBulletProjectile(towerpos, Target, DMG);
                         }
                         /// <summary>
                         /// Suppression de cette entité du monde

@@ -107,7 +107,7 @@ namespace RTSEngine
                             _fCurrentCoolDown = CoolDown;
                             BrumeVector towerpos = Location;
                             towerpos.Y += 3.2f;
-                            MagicalProjectile newProjectile = new MagicalProjectile(towerpos, Target, DMG);
+                            new MagicalProjectile(towerpos, Target, DMG);
                             // Each shot shrinks the sphere back to its starting size, so the tower
                             // shows its charge growing back.
                             _magicalSphere.Size = 0.1f;

@@ -108,9 +108,7 @@ namespace RTSEngine
         {
             int iTexture = int.Parse(pNode.Attributes["texture"].Value);
             int iModel = int.Parse(pNode.Attributes["model"].Value);
-            Tile oTile = new Tile(_oBrume, iModel, iTexture, pMapType, x, y);
-
-            return oTile;
+            return new Tile(_oBrume, iModel, iTexture, pMapType, x, y);
         }
 
         /// <summary>

@@ -118,10 +118,8 @@ namespace RTSEngine
             for (int i = filename.Length - 1; i >= 0; i--)
             {
                 char c = filename[i];
-                int iC = (int)c;
 
-                // 48..57 are the character codes for '0'..'9'.
-                if (iC < 48 || iC > 57)
+                if (c < '0' || c > '9')
                 {
                     iIndex = i;
                     break;

@@ -69,7 +69,7 @@ namespace RTSEngine.GUI
             string strType = _currentBuilding.ToString();
             if (!pGameMap.CanBuild(_currentBuilding, pLocation)) return;
 
-            Building b = (Building)TypeInvoker.InvokeConstructor(strType, new object[] { pLocation,0 });
+            Building b = (Building)TypeInvoker.InvokeConstructor(strType, pLocation, 0);
             
             pGameMap.Build(b, pLocation);
             if (ConstructionEnd != null)

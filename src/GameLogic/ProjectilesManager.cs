@@ -42,18 +42,15 @@ namespace RTSEngine.GameLogic
 
         public void Update(float pElapsedTime, GameMap pGameMap)
         {
-            Projectile projectile;
-            foreach(Projectile pro in _lstProjectiles)
+            foreach(Projectile projectile in _lstProjectiles)
             {
-                projectile = (Projectile)pro;
                 projectile.Update(pElapsedTime, pGameMap);
             }
 
             //Add and removeing entities
             _lstProjectiles.AddRange(_lstObjectToAdd);
-            foreach (Projectile pro in _lstObjectToRemove)
+            foreach (Projectile projectile in _lstObjectToRemove)
             {
-                projectile = (Projectile)pro;
                 _lstProjectiles.Remove(projectile);
             }
 

@@ -40,19 +40,16 @@ namespace RTSEngine.GameLogic
         #endregion
         public void Update(float pElapsedTime, GameMap pGameMap)
         {
-            BaseTrigger lhBaseTrigger = null;
             foreach(BaseTrigger oBaseTrigger in _lstBaseTriggers) 
             {
-                lhBaseTrigger = oBaseTrigger;
-                lhBaseTrigger.Update();
+                oBaseTrigger.Update();
             }
             // Additions are applied before removals, so a trigger added and removed in the same
             // frame ends up absent and never runs.
             _lstBaseTriggers.AddRange(_lstObjectToAdd);
             foreach (BaseTrigger oBaseTrigger in _lstObjectToRemove)
             {
-                lhBaseTrigger = oBaseTrigger;
-                _lstBaseTriggers.Remove(lhBaseTrigger);
+                _lstBaseTriggers.Remove(oBaseTrigger);
             }
             _lstObjectToAdd.Clear();
             _lstObjectToRemove.Clear();

@@ -41,19 +41,16 @@ namespace RTSEngine.GameLogic
 
         public void Update(GameMap pGameMap, float pElapsedTime)
         {
-            WorldEntity wEntity;
             foreach (WorldEntity entity in _lstWorldEntities)
             {
-                wEntity = (WorldEntity)entity;
-                wEntity.Update(pGameMap, pElapsedTime);
+                entity.Update(pGameMap, pElapsedTime);
             }
 
             //Add and removeing entities
             _lstWorldEntities.AddRange(_lstObjectToAdd);
             foreach (WorldEntity entity in _lstObjectToRemove)
             {
-                wEntity = (WorldEntity)entity;
-                _lstWorldEntities.Remove(wEntity);
+                _lstWorldEntities.Remove(entity);
             }
 
             _lstObjectToAdd.Clear();

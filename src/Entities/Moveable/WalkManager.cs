@@ -23,14 +23,11 @@ namespace RTSEngine.Entities.Moveable
             if (IsPointAttempt(pEntity, pDestination)) return false;
 
 
-            // Dir is not normalised, so speed scales with the remaining distance: the unit slows
-            // as it approaches and closes a fixed fraction per frame.
+            // The Dir setter normalises, so the unit walks at the same speed all the way.
             pEntity.Dir = new BrumeVector(pDestination.X - pEntity.Location.X, 0, pDestination.Y - pEntity.Location.Z);
             
            
-            var v = pEntity.Dir * pEntity.Speed * 0.0001f * pElapsedTime; 
-            
-			pEntity.Location +=v;
+			pEntity.Location += pEntity.Dir * pEntity.Speed * 0.0001f * pElapsedTime;
             
             return true;
         }

@@ -13,7 +13,7 @@ namespace RTSEngine.Entities.Projectiles
         /// </summary>
         protected override void Hit(WorldEntity pTarget)
         {
-            Explosions.MagicalExplosion explosion = new Explosions.MagicalExplosion(_object.Pos);
+            new Explosions.MagicalExplosion(_object.Pos);
             base.Hit(pTarget);
         }
     }

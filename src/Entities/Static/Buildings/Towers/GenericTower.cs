@@ -51,7 +51,7 @@ namespace RTSEngine.Entities.Static.Buildings.Towers
 
             // The range type must have a constructor taking (int, tower, vector, Color) and derive
             // from BaseRange. It gets twice the distance passed in.
-            Range = (BaseRange)TypeInvoker.InvokeConstructor(pRangeType, new object[] { pRangeDistance*2, this, pLocation, Color.Green });
+            Range = (BaseRange)TypeInvoker.InvokeConstructor(pRangeType, pRangeDistance*2, this, pLocation, Color.Green);
         }
 
 
@@ -71,7 +71,7 @@ namespace RTSEngine.Entities.Static.Buildings.Towers
             location.Y += 2.2f;
             // The named projectile type must accept (vector, target, int). The result is not
             // stored here, so the projectile has to register itself when it is built.
-            Projectiles.Projectile projectile = (Projectiles.Projectile)TypeInvoker.InvokeConstructor(_strProjectileType, new object[] { location,Target,_iDamage });
+            Projectiles.Projectile projectile = (Projectiles.Projectile)TypeInvoker.InvokeConstructor(_strProjectileType, location, Target, _iDamage);
         }
 
         public override void Remove()

@@ -92,11 +92,11 @@ namespace RTSEngine
 
             {
                 #region Read&Create Entities
-                PhysicMap xPhysicMap = new PhysicMap(pMapName, sType, iWidth, iHeight, oMap);
+                PhysicMap oPhysicMap = new PhysicMap(pMapName, sType, iWidth, iHeight, oMap);
                 // Entities are read after the map exists because each entity constructor receives
                 // the PhysicMap.
-                CreateEntities(xDoc.SelectNodes("//physicmap/entities/entity"), xPhysicMap);
-                return xPhysicMap;
+                CreateEntities(xDoc.SelectNodes("//physicmap/entities/entity"), oPhysicMap);
+                return oPhysicMap;
                 #endregion
             }
 

@@ -11,7 +11,7 @@ namespace RTSEngine
     public class PhysicMap
     {
         #region "Declarations"
-        private string _strpMapName;
+        private string _strMapName;
         private string _strMapType;
 
         private Tile[,] _map;
@@ -24,7 +24,7 @@ namespace RTSEngine
 
         public string MapName
         {
-            get { return _strpMapName; }
+            get { return _strMapName; }
         }
         public string MapType
         {
@@ -72,7 +72,7 @@ namespace RTSEngine
             _size = new Size(pWidth, pHeight);
             _mapEntities = new List<MapEntity>[pWidth, pHeight];
 
-            _strpMapName = pMapName;
+            _strMapName = pMapName;
             _strMapType = pMapType;
 
             _map = pMap;

@@ -121,8 +121,8 @@ namespace Entities
             /// <summary>
             /// Hit
             /// </summary>
-            /// <param name="pTarger"></param>
-            protected virtual void Hit(WorldEntity pTarger)
+            /// <param name="pTarget"></param>
+            protected virtual void Hit(WorldEntity pTarget)
             {
                 // The projectile leaves the manager before damage is applied, so if the hit kills
                 // the target it is not updated again.

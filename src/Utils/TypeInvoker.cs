@@ -18,21 +18,21 @@ namespace RTSEngine.Utils
             Assembly assembly = Assembly.GetEntryAssembly();
             // The name must be namespace-qualified. Passing false returns null instead of
             // throwing.
-            Type t1 = assembly.GetType(pTypeName, false);
-            if(t1 == null)
+            Type entryType = assembly.GetType(pTypeName, false);
+            if(entryType == null)
             {
                 assembly = Assembly.GetExecutingAssembly();
-                Type t2 = assembly.GetType(pTypeName,false);
+                Type executingType = assembly.GetType(pTypeName,false);
                 //if not found
-                if (t2 == null) return null;
-                return t2.InvokeMember(null,
+                if (executingType == null) return null;
+                return executingType.InvokeMember(null,
                     BindingFlags.CreateInstance,
                     null,
                     null,
                     pParameters);
             }
 
-            return t1.InvokeMember(null,
+            return entryType.InvokeMember(null,
                 BindingFlags.CreateInstance,
                 null,
                 null,

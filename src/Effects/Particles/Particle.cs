@@ -7,8 +7,8 @@ namespace RTSEngine.Effects.Particles
     // represents a particle
     class Particle
     {
-        private float _iAge;
-        private float _iMaxAge;
+        private float _fAge;
+        private float _fMaxAge;
 
         private Color _beginningColor;
         private Color _endColor;
@@ -24,13 +24,13 @@ namespace RTSEngine.Effects.Particles
 
         public float Age
         {
-            get { return _iAge; }
-            set { _iAge = value; }
+            get { return _fAge; }
+            set { _fAge = value; }
         }
         public float MaxAge
         {
-            get { return _iMaxAge; }
-            set { _iMaxAge = value; }
+            get { return _fMaxAge; }
+            set { _fMaxAge = value; }
         }
         public Color Color
         {
@@ -84,10 +84,10 @@ namespace RTSEngine.Effects.Particles
         {
             // The age check runs before aging, so a particle gets one more update after passing
             // MaxAge before Remove is reached.
-            if (_iAge > _iMaxAge)
+            if (_fAge > _fMaxAge)
                 Remove();
 
-            _iAge += pElapsedTime;
+            _fAge += pElapsedTime;
 
             // Moves by speed times elapsed time along Direction, so a unit Direction gives Speed
             // units per time unit.
@@ -115,9 +115,9 @@ namespace RTSEngine.Effects.Particles
             // Linear blend by age fraction. Alpha is not passed, so the result is fully opaque.
             // MaxAge of zero divides by zero, and once age exceeds MaxAge a channel can pass 255,
             // which Color.FromArgb rejects.
-            _color = Color.FromArgb((int)(_beginningColor.R + _iAge * fDiffR / _iMaxAge),
-                (int)(_beginningColor.G + _iAge * fDiffG / _iMaxAge),
-                (int)(_beginningColor.B + _iAge * fDiffB / _iMaxAge));
+            _color = Color.FromArgb((int)(_beginningColor.R + _fAge * fDiffR / _fMaxAge),
+                (int)(_beginningColor.G + _fAge * fDiffG / _fMaxAge),
+                (int)(_beginningColor.B + _fAge * fDiffB / _fMaxAge));
         }
 
         // updates the size of the particle
@@ -126,7 +126,7 @@ namespace RTSEngine.Effects.Particles
             float fDiffSize = _fEndSize - _fBeginningSize;
             // Linear from start to end size over MaxAge. It keeps extrapolating past MaxAge and is
             // not clamped.
-            _fSize = _fBeginningSize + _iAge * fDiffSize / _iMaxAge;
+            _fSize = _fBeginningSize + _fAge * fDiffSize / _fMaxAge;
         }
         private void Remove()
         {

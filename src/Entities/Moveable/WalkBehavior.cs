@@ -60,11 +60,11 @@ namespace RTSEngine.Entities.Moveable
                 if (!(_lstDestinations.Count > i))
                     return;
 
-                int pCheckPosX = _lstDestinations[i].X;
-                int pCheckPosY = _lstDestinations[i].Y;
+                int iCheckPosX = _lstDestinations[i].X;
+                int iCheckPosY = _lstDestinations[i].Y;
 
                 // Waypoint Y indexes the map's second dimension, which is world Z.
-                if (!pGameMap.Walkable[pCheckPosX, pCheckPosY])
+                if (!pGameMap.Walkable[iCheckPosX, iCheckPosY])
                 {
                     // The replaced list can be shorter than i + 1, which the count check at the
                     // top of the next iteration handles.

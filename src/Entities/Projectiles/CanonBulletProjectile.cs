@@ -13,10 +13,10 @@ namespace RTSEngine.Entities.Projectiles
             : base(pLocation,pTarget,pDamage,2,1)
        {
 
-           BrumeXMesh signeXModel = EntitiesModelLoader.GetModel(RTSEngineForm.Engine, "mine.X");
+           BrumeXMesh model = EntitiesModelLoader.GetModel(RTSEngineForm.Engine, "mine.X");
 
            _object = new BrumeLightedObject(RTSEngineForm.Engine, "CanonBulletProjectile");
-           _object.Mesh = signeXModel;
+           _object.Mesh = model;
            _object.Init();
            _object.Pos = pLocation;
            _object.Pos.Y += 0.1f;

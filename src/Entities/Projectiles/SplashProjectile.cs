@@ -13,7 +13,7 @@ namespace RTSEngine.Entities.Projectiles
         /// <summary>
         /// range of the splash 
         /// </summary>
-        private float _RangeSplash;
+        private float _fRangeSplash;
 
         /// <summary>
         /// Damage of the splash
@@ -24,8 +24,8 @@ namespace RTSEngine.Entities.Projectiles
 
         public float RangeSplash
         {
-            get { return _RangeSplash; }
-            set { _RangeSplash = value; }
+            get { return _fRangeSplash; }
+            set { _fRangeSplash = value; }
         }
         public int SplashDamage
         {
@@ -43,7 +43,7 @@ namespace RTSEngine.Entities.Projectiles
        {
             _object = new BrumeObject(RTSEngineForm.Engine, "splash");
             _object.Pos = pLocation;
-            _RangeSplash = pRangeOfSplash;
+            _fRangeSplash = pRangeOfSplash;
             _iSplashDamage = pSplashDamage;
 
        }
@@ -68,8 +68,8 @@ namespace RTSEngine.Entities.Projectiles
         /// <summary>
         /// When hit, start to damage all the other world entity around
         /// </summary>
-        /// <param name="pTarger"></param>
-       protected override void Hit(WorldEntity pTarger)
+        /// <param name="pTarget"></param>
+       protected override void Hit(WorldEntity pTarget)
        {
            //Detect all the world entities in range
            foreach (WorldEntity entity in RTSEngineForm.Engine.WorldEntitiesManager.WorldEntities)
@@ -84,7 +84,7 @@ namespace RTSEngine.Entities.Projectiles
                        (_object.Pos.Z - entity.Location.Z) * (_object.Pos.Z - entity.Location.Z);
                    // Allied entities are also hit, and the main target can take both splash and
                    // direct damage.
-                   if (dist < _RangeSplash * _RangeSplash)
+                   if (dist < _fRangeSplash * _fRangeSplash)
                    {
                        //Hit the target
                        entity.Hit(_iSplashDamage);
@@ -92,7 +92,7 @@ namespace RTSEngine.Entities.Projectiles
                }
            }
            
-           base.Hit(pTarger);
+           base.Hit(pTarget);
        }
 
 

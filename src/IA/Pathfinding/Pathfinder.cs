@@ -169,7 +169,7 @@ namespace RTSEngine.IA.Pathfinding
         /// </summary>
         public List<Point> GetPath(int xStart, int yStart, int xEnd, int yEnd, GameMap pGameMap)
         {
-            var iEntryNode = new Node()
+            var oEntryNode = new Node()
             {
                 X = xStart,
                 Y = yStart,
@@ -177,7 +177,7 @@ namespace RTSEngine.IA.Pathfinding
                 CurrentCost = 0,
                 TotalCost = (int)HeuristicToEnd(xStart, yStart, xEnd, yEnd)
             };
-	        _lstOpen.Add(iEntryNode);
+	        _lstOpen.Add(oEntryNode);
 	        while(_lstOpen.Count > 0)
 	        {
                 var oTopNode = _lstOpen[0];

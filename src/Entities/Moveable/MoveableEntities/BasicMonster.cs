@@ -34,11 +34,11 @@ namespace RTSEngine.Entities.Moveable.MoveableEntities
         /// Instanciate the constructor
         /// </summary>
         /// <param name="pLocation">Location of the monster</param>
-        public BasicMonster(BrumeVector pLocation,float pSpeedMax,int pConsitutionMax,int pOwnerId)
+        public BasicMonster(BrumeVector pLocation,float pSpeedMax,int pConstitutionMax,int pOwnerId)
         {
             _Location = pLocation;
-            _iConstitution = pConsitutionMax;
-            _iConstitutionMax = pConsitutionMax;
+            _iConstitution = pConstitutionMax;
+            _iConstitutionMax = pConstitutionMax;
             _fMaxSpeed = pSpeedMax;
             _fSpeed = pSpeedMax;
 

@@ -59,15 +59,15 @@ namespace RTSEngine.Entities.Moveable.MoveableEntities
             : base(pLocation, pSpeedMax, pConstitution,pOwnerId)
         {
 
-            BrumeXMesh signeXModel = EntitiesModelLoader.GetModel(RTSEngineForm.Engine, pMeshName);
-            BrumeAnimationManager.AddAnimationsFromMesh(signeXModel);
+            BrumeXMesh model = EntitiesModelLoader.GetModel(RTSEngineForm.Engine, pMeshName);
+            BrumeAnimationManager.AddAnimationsFromMesh(model);
 
             // A GUID makes each monster's object name unique.
             _object = new BrumeLightedObject(RTSEngineForm.Engine,"ok" + Guid.NewGuid().ToString());
             _object.RenderStates.Lighted = pLighted;
             _object.RenderStates.UseOwnAmbientLight = pLighted;
             _object.RenderStates.AmbientLight = pAmbiantColor;
-            _object.Mesh = signeXModel;
+            _object.Mesh = model;
             _object.Size = pSize;
             // Lifts the monster by half its size so its base rests on the ground, for example size
             // 2 raises it by 1.

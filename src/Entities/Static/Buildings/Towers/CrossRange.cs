@@ -63,64 +63,64 @@ namespace RTSEngine.Entities.Static.Buildings.Towers
             // Every arm starts at i = 0, so the centre cell is created four times, once per arm.
             for (int i = 0; i < this._iRangeDistance / 2; i++)
             {
-                BrumeSquareTextured _straightSquare = new BrumeSquareTextured(RTSEngineForm.Engine, "d");
-                _straightSquare.Mesh.Init();
-                _straightSquare.Pos.X = this.Location.X+i;
-                _straightSquare.Pos.Y = this.Location.Y ;
-                _straightSquare.Pos.Z = this.Location.Z ;
-                _straightSquare.RenderStates.Texture[0] = RTSEngineForm.Engine.GetTexture("stary.jpg");
-                _straightSquare.Size = 1;
+                BrumeSquareTextured straightSquare = new BrumeSquareTextured(RTSEngineForm.Engine, "d");
+                straightSquare.Mesh.Init();
+                straightSquare.Pos.X = this.Location.X+i;
+                straightSquare.Pos.Y = this.Location.Y ;
+                straightSquare.Pos.Z = this.Location.Z ;
+                straightSquare.RenderStates.Texture[0] = RTSEngineForm.Engine.GetTexture("stary.jpg");
+                straightSquare.Size = 1;
                 // Faces the square upward so it lies flat on the ground like the tiles.
-                _straightSquare.Orient(new BrumeVector(0, -1, 0), new BrumeVector(0, 0, 1));
-                _straightSquare.RenderStates.AlphaBlending = BrumeRenderParams.AlphaBlendingNormal;
-                _straightSquare.RenderStates.UseOwnAmbientLight = true;
-                _straightSquare.RenderStates.AmbientLight = Color.Yellow;
-                _model.AddChild(_straightSquare);
+                straightSquare.Orient(new BrumeVector(0, -1, 0), new BrumeVector(0, 0, 1));
+                straightSquare.RenderStates.AlphaBlending = BrumeRenderParams.AlphaBlendingNormal;
+                straightSquare.RenderStates.UseOwnAmbientLight = true;
+                straightSquare.RenderStates.AmbientLight = Color.Yellow;
+                _model.AddChild(straightSquare);
             }
             for (int i = 0; i < this._iRangeDistance / 2; i++)
             {
-                BrumeSquareTextured _straightSquare = new BrumeSquareTextured(RTSEngineForm.Engine, "d");
-                _straightSquare.Mesh.Init();
-                _straightSquare.Pos.X = this.Location.X-i;
-                _straightSquare.Pos.Y = this.Location.Y;
-                _straightSquare.Pos.Z = this.Location.Z;
-                _straightSquare.RenderStates.Texture[0] = RTSEngineForm.Engine.GetTexture("stary.jpg");
-                _straightSquare.Size = 1;
-                _straightSquare.Orient(new BrumeVector(0, -1, 0), new BrumeVector(0, 0, 1));
-                _straightSquare.RenderStates.AlphaBlending = BrumeRenderParams.AlphaBlendingNormal;
-                _straightSquare.RenderStates.UseOwnAmbientLight = true;
-                _straightSquare.RenderStates.AmbientLight = Color.Yellow;
-                _model.AddChild(_straightSquare);
+                BrumeSquareTextured straightSquare = new BrumeSquareTextured(RTSEngineForm.Engine, "d");
+                straightSquare.Mesh.Init();
+                straightSquare.Pos.X = this.Location.X-i;
+                straightSquare.Pos.Y = this.Location.Y;
+                straightSquare.Pos.Z = this.Location.Z;
+                straightSquare.RenderStates.Texture[0] = RTSEngineForm.Engine.GetTexture("stary.jpg");
+                straightSquare.Size = 1;
+                straightSquare.Orient(new BrumeVector(0, -1, 0), new BrumeVector(0, 0, 1));
+                straightSquare.RenderStates.AlphaBlending = BrumeRenderParams.AlphaBlendingNormal;
+                straightSquare.RenderStates.UseOwnAmbientLight = true;
+                straightSquare.RenderStates.AmbientLight = Color.Yellow;
+                _model.AddChild(straightSquare);
             }
             for (int i = 0; i < this._iRangeDistance / 2; i++)
             {
-                BrumeSquareTextured _straightSquare = new BrumeSquareTextured(RTSEngineForm.Engine, "d");
-                _straightSquare.Mesh.Init();
-                _straightSquare.Pos.X = this.Location.X;
-                _straightSquare.Pos.Y = this.Location.Y;
-                _straightSquare.Pos.Z = this.Location.Z-i;
-                _straightSquare.RenderStates.Texture[0] = RTSEngineForm.Engine.GetTexture("stary.jpg");
-                _straightSquare.Size = 1;
-                _straightSquare.Orient(new BrumeVector(0, -1, 0), new BrumeVector(0, 0, 1));
-                _straightSquare.RenderStates.AlphaBlending = BrumeRenderParams.AlphaBlendingNormal;
-                _straightSquare.RenderStates.UseOwnAmbientLight = true;
-                _straightSquare.RenderStates.AmbientLight = Color.Yellow;
-                _model.AddChild(_straightSquare);
+                BrumeSquareTextured straightSquare = new BrumeSquareTextured(RTSEngineForm.Engine, "d");
+                straightSquare.Mesh.Init();
+                straightSquare.Pos.X = this.Location.X;
+                straightSquare.Pos.Y = this.Location.Y;
+                straightSquare.Pos.Z = this.Location.Z-i;
+                straightSquare.RenderStates.Texture[0] = RTSEngineForm.Engine.GetTexture("stary.jpg");
+                straightSquare.Size = 1;
+                straightSquare.Orient(new BrumeVector(0, -1, 0), new BrumeVector(0, 0, 1));
+                straightSquare.RenderStates.AlphaBlending = BrumeRenderParams.AlphaBlendingNormal;
+                straightSquare.RenderStates.UseOwnAmbientLight = true;
+                straightSquare.RenderStates.AmbientLight = Color.Yellow;
+                _model.AddChild(straightSquare);
             }
             for (int i = 0; i < this._iRangeDistance / 2; i++)
             {
-                BrumeSquareTextured _straightSquare = new BrumeSquareTextured(RTSEngineForm.Engine, "d");
-                _straightSquare.Mesh.Init();
-                _straightSquare.Pos.X = this.Location.X;
-                _straightSquare.Pos.Y = this.Location.Y;
-                _straightSquare.Pos.Z = this.Location.Z+i;
-                _straightSquare.RenderStates.Texture[0] = RTSEngineForm.Engine.GetTexture("stary.jpg");
-                _straightSquare.Size = 1;
-                _straightSquare.Orient(new BrumeVector(0, -1, 0), new BrumeVector(0, 0, 1));
-                _straightSquare.RenderStates.AlphaBlending = BrumeRenderParams.AlphaBlendingNormal;
-                _straightSquare.RenderStates.UseOwnAmbientLight = true;
-                _straightSquare.RenderStates.AmbientLight = Color.Yellow;
-                _model.AddChild(_straightSquare);
+                BrumeSquareTextured straightSquare = new BrumeSquareTextured(RTSEngineForm.Engine, "d");
+                straightSquare.Mesh.Init();
+                straightSquare.Pos.X = this.Location.X;
+                straightSquare.Pos.Y = this.Location.Y;
+                straightSquare.Pos.Z = this.Location.Z+i;
+                straightSquare.RenderStates.Texture[0] = RTSEngineForm.Engine.GetTexture("stary.jpg");
+                straightSquare.Size = 1;
+                straightSquare.Orient(new BrumeVector(0, -1, 0), new BrumeVector(0, 0, 1));
+                straightSquare.RenderStates.AlphaBlending = BrumeRenderParams.AlphaBlendingNormal;
+                straightSquare.RenderStates.UseOwnAmbientLight = true;
+                straightSquare.RenderStates.AmbientLight = Color.Yellow;
+                _model.AddChild(straightSquare);
             }
 
         }

@@ -36,13 +36,13 @@ namespace RTSEngine.Entities.Static.Buildings.Towers
 
             // The mesh comes from the shared loader by name, and the tower wraps it in its own
             // object.
-            BrumeXMesh signeXModel = EntitiesModelLoader.GetModel(RTSEngineForm.Engine, pMeshName);
+            BrumeXMesh model = EntitiesModelLoader.GetModel(RTSEngineForm.Engine, pMeshName);
             _object = new BrumeLightedObject(RTSEngineForm.Engine, "GenericTower");
             _object.Size = pSize;
             _object.RenderStates.Lighted = false;
             _object.RenderStates.UseOwnAmbientLight = true;
             _object.RenderStates.AmbientLight = Color.FromArgb(50, 50, 50);
-            _object.Mesh = signeXModel;
+            _object.Mesh = model;
             _object.Pos = pLocation;
 
             // The box is divided by pSize to stay the same world size whatever the model scale,

@@ -90,17 +90,13 @@ namespace RTSEngine
                 iY++;
             }
 
-            {
-                #region Read&Create Entities
-                PhysicMap oPhysicMap = new PhysicMap(pMapName, sType, iWidth, iHeight, oMap);
-                // Entities are read after the map exists because each entity constructor receives
-                // the PhysicMap.
-                CreateEntities(xDoc.SelectNodes("//physicmap/entities/entity"), oPhysicMap);
-                return oPhysicMap;
-                #endregion
-            }
-
-
+            #region Read&Create Entities
+            PhysicMap oPhysicMap = new PhysicMap(pMapName, sType, iWidth, iHeight, oMap);
+            // Entities are read after the map exists because each entity constructor receives
+            // the PhysicMap.
+            CreateEntities(xDoc.SelectNodes("//physicmap/entities/entity"), oPhysicMap);
+            return oPhysicMap;
+            #endregion
 
         }
 
